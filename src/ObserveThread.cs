@@ -198,7 +198,7 @@ namespace PointAndShoot
             catch (Exception ex)
             {
                 LastError = ex;
-                SetStatus("Error: " + ex.Message);
+                SetStatus("Error: {0}", ex.Message);
                 IsRunning = false;
             }
         }
@@ -613,7 +613,7 @@ namespace PointAndShoot
                 if (message == null) {
                     break;
                 } else {
-                    SetStatus("AutoFocus: " + message);
+                    SetStatus("AutoFocus: {0}", message);
                 }
             }
         }

@@ -105,6 +105,21 @@ namespace PointAndShoot.Tests
             StringAssert.StartsWith("Error:", session.CurrentStatus);
         }
 
+        [Test]
+        public void ErrorWithBracesInItsMessageEndsTheRunAndIsShown()
+        {
+            // The data folder is a file named with braces, so creating the session folder fails
+            // with a message that holds them.
+            Directory.CreateDirectory(_dataDir);
+            ObserveThread session = NewSession(0.1, 1);
+            session.DataDirPath = Path.Combine(_dataDir, "{notes}");
+            File.WriteAllText(session.DataDirPath, "");
+            session.Start();
+            WaitForEnd(session, 30);
+            Assert.That(session.IsRunning, Is.False);
+            Assert.That(session.CurrentStatus, Is.EqualTo("Error: " + session.LastError.Message));
+        }
+
         [TestCase(true, false)]
         [TestCase(false, true)]
         public void AutoFocusRunReplacesTheDurationGuess(bool atStart, bool everyInterval)
