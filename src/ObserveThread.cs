@@ -342,7 +342,8 @@ namespace PointAndShoot
                 CheckStopRequest();
 
                 // On the first cycle the frames themselves become the stacks. Later cycles take a
-                // mean of the new frame and a copy of the current stack into the stack.
+                // mean of the new frame and a copy of the current stack into the stack, the copy
+                // added once for each of the i - 1 frames it holds so every frame weighs the same.
                 if (redStack == null)
                 {
                     lumStack = lumImage;
@@ -363,7 +364,7 @@ namespace PointAndShoot
                         lumImage.DisplayName = "lumImage";
                         lumStackCopy.DisplayName = "lumStackCopy";
                         filesToCombine.Add(lumImage);
-                        filesToCombine.Add(lumStackCopy);
+                        for (int n = 1; n < i; n++) filesToCombine.Add(lumStackCopy);
 
                         lumStack.CombineImages(AlignType.gcAlignCM, true, CombineType.gcCombineMean, false, filesToCombine);
                         SaveFits(lumStack, Path.Combine("stacks", string.Format("lum-stack-{0:000}.fits", i)), true);
@@ -382,7 +383,7 @@ namespace PointAndShoot
                     redImage.DisplayName = "redImage";
                     redStackCopy.DisplayName = "redStackCopy";
                     filesToCombine.Add(redImage);
-                    filesToCombine.Add(redStackCopy);
+                    for (int n = 1; n < i; n++) filesToCombine.Add(redStackCopy);
 
                     redStack.CombineImages(AlignType.gcAlignCM, true, CombineType.gcCombineMean, false, filesToCombine);
                     SaveFits(redStack, Path.Combine("stacks", string.Format("red-stack-{0:000}.fits", i)), true);
@@ -400,7 +401,7 @@ namespace PointAndShoot
                     greenImage.DisplayName = "greenImage";
                     greenStackCopy.DisplayName = "greenStackCopy";
                     filesToCombine.Add(greenImage);
-                    filesToCombine.Add(greenStackCopy);
+                    for (int n = 1; n < i; n++) filesToCombine.Add(greenStackCopy);
 
                     greenStack.CombineImages(AlignType.gcAlignCM, true, CombineType.gcCombineMean, false, filesToCombine);
                     SaveFits(greenStack, Path.Combine("stacks", string.Format("green-stack-{0:000}.fits", i)), true);
@@ -421,7 +422,7 @@ namespace PointAndShoot
                     // after green.
                     filesToCombine.Clear();
                     filesToCombine.Add(blueImage);
-                    filesToCombine.Add(blueStackCopy);
+                    for (int n = 1; n < i; n++) filesToCombine.Add(blueStackCopy);
 
                     blueStack.CombineImages(AlignType.gcAlignCM, true, CombineType.gcCombineMean, false, filesToCombine);
                     SaveFits(blueStack, Path.Combine("stacks", string.Format("blue-stack-{0:000}.fits", i)), true);
