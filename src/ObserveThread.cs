@@ -293,6 +293,7 @@ namespace PointAndShoot
             Document redStack = null;
             Document greenStack = null;
             Document blueStack = null;
+            Document colorImage = null;
 
             // Repeat process to get multiple images per color & combine filters
             for (int i = 1; i <= RepeatCount; i++)
@@ -454,7 +455,9 @@ namespace PointAndShoot
                 CheckStopRequest();
                 SetStatus("Combining color image");
                 // Combine color
-                Document colorImage = new Document();
+                // The previous cycle's colour image is closed, so only the latest stays open.
+                if (colorImage != null) colorImage.Close();
+                colorImage = new Document();
 
                 // We need to set the rgb weights so that maxim weights the greyscale channels equally
                 // We obtained these values manually using PictureCombiner++ (with srgb gamma, custom weights)
