@@ -19,10 +19,10 @@ namespace PointAndShoot
     /// </summary>
     public class ObserveThread
     {
-        private AutoFocusClientDll.PlaneWave_AutoFocus _autoFocus;
+        private PlaneWave_AutoFocus _autoFocus;
 
-        private CCDCamera _camera = new MaxIm.CCDCameraClass();
-        private MaxIm.Application _maxim = new MaxIm.ApplicationClass();
+        private CCDCamera _camera = new CCDCameraClass();
+        private MaxIm.Application _maxim = new ApplicationClass();
 
         private bool _stopRequested = false;
         private Exception _lastError;
@@ -221,7 +221,7 @@ namespace PointAndShoot
             if (AutoFocusAtStart || AutoFocusEveryInterval)
             {
                 SetStatus("Connecting to PlaneWave AutoFocus");
-                _autoFocus = new AutoFocusClientDll.PlaneWave_AutoFocus();
+                _autoFocus = new PlaneWave_AutoFocus();
                 Debug.Write("about to connect to planewave\n");
 
                 CheckStopRequest();
@@ -577,7 +577,7 @@ namespace PointAndShoot
             string subdirectory = Path.GetDirectoryName(fullFilePath);
             Directory.CreateDirectory(subdirectory);
             image.SaveFile(fullFilePath, ImageFormatType.gcFitsFile, false, saveFormat, false);
-            image.DisplayName = System.IO.Path.GetFileName(fullFilePath);
+            image.DisplayName = Path.GetFileName(fullFilePath);
 
             return fullFilePath;
         }
